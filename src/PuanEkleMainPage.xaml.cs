@@ -1,0 +1,92 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ZXing.Net.Mobile.Forms;
+using MySql.Data.MySqlClient;
+
+namespace MELNELIN.Vievs
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PuanEkleMainPage : ContentPage
+    {
+        ZXingScannerPage scanPage;
+        public int onay=1;
+        public string info;
+        PuanGoruntulemePageQr Name;
+        public PuanEkleMainPage()
+        {
+            InitializeComponent();
+        }
+        private void Numara(object sender, EventArgs e)
+        {
+            Navigation.PushAsync(new PuanEkleManuelPage());
+        }
+        protected async void Qrcode(object sender,EventArgs e)
+        {
+             scanPage = new ZXingScannerPage();
+             Name = new PuanGoruntulemePageQr();
+
+             Label urunadi = Name.FindByName<Label>("okunan_urun_adi_qr");
+             Label puan = Name.FindByName<Label>("_puan_qr");
+           
+            await Navigation.PushAsync(scanPage);
+
+            scanPage.OnScanResult += (result) =>
+            {
+                scanPage.IsScanning = false;
+
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    await Navigation.PopAsync();
+                    Label Numara = Name.FindByName<Label>("okunan_urun_numarasi_qr");
+                    Numara.Text = (result.Text);
+                    if (await DisplayAlert("",  "Tarama Başarılı", "DEVAM ET", "İPTAL"))
+                    {
+                        var test = new I18N.West.CP1250();
+                        MySqlConnection sqlconn = null;
+                        string sqlconnstr = String.Format("server=db.example;Port=3308;database=app_db;" +
+                            "User Id=<db-user>;Password=<db-password>;charset=utf8");
+                        try
+                        {
+
+                            sqlconn = new MySqlConnection(sqlconnstr);
+                            sqlconn.Open();
+
+                            MySqlCommand sqlcomm = sqlconn.CreateCommand();
+                            sqlcomm.CommandText = ("SELECT * FROM  urunler WHERE urunno=@urunno AND onay=@onay");
+                            sqlcomm.Parameters.AddWithValue("@urunno", result.Text);
+                            sqlcomm.Parameters.AddWithValue("@onay", onay.ToString());
+                            MySqlDataReader reader = sqlcomm.ExecuteReader();
+                            if (reader.HasRows)
+                            {
+                                reader.Read();
+                                LoginUsers.Onay = reader["onay"].ToString();
+                                LoginUsers.Puan = reader["puan"].ToString();
+                                LoginUsers.Urunadi = reader["urunadi"].ToString();
+                                LoginUsers.Urunno = reader["urunno"].ToString();
+                                LoginUsers.UrunId = reader["ID"].ToString();
+                                urunadi.Text = LoginUsers.Urunadi.ToString();
+                                puan.Text = LoginUsers.Puan.ToString();
+                                await Navigation.PushAsync(Name);
+                            }
+                            else
+                            {
+                               await DisplayAlert("UYARI!", "Kontrol Başarısız", "Belirtilen Ürün Yok yada Daha Önce Eklenmiş", "TAMAM");
+                            }
+                            reader.Close();
+                        }
+
+                        catch (MySqlException ex)
+                        {
+                            await DisplayAlert("uyarı!", ex.Message, "tamam");
+                        }
+                        finally
+                        {
+                            sqlconn.Close();
+                        }
+                    }
+                });
+            };
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using I18N.West;
+using MySql.Data.MySqlClient;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MELNELIN.Vievs
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PuanGoruntulemePage : ContentPage
+    {
+        
+        private int onay;
+        public PuanGoruntulemePage()
+        {
+            InitializeComponent();
+            _puan.Text = LoginUsers.Puan.ToString();
+            bayi_adi.Text = LoginUsers.Firma.ToString();
+            okunan_urun_adi.Text = LoginUsers.Urunadi.ToString();
+            okunan_urun_numarasi.Text = LoginUsers.Urunno.ToString();
+            
+        }
+        
+        protected void Button_Clicked_Add(object sender, EventArgs e)
+        {
+            ai.IsRunning = true;
+            
+            
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                new CP1250();
+                MySqlConnection sqlconn = null;
+                try
+                {
+                    String connectionString = string.Format("server={0};Port=3308;database={1};User Id={2};Password={3};charset=utf8",
+                 "db.example",
+                "app_db",              
+                
+                 "db_user", "PASSWORD_PLACEHOLDER");
+
+                    sqlconn = new MySqlConnection(connectionString);
+                    sqlconn.Open();
+                    var command = sqlconn.CreateCommand();
+                    {
+                        command.CommandText = "UPDATE urunler SET onay=@onay, uyeid=@uyeid WHERE ID=@id ;";
+                        command.Parameters.AddWithValue("@onay", onay.ToString());
+                        command.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
+                        command.Parameters.AddWithValue("@id", LoginUsers.UrunId.ToString());
+                    }
+                    bool a = await DisplayAlert("TEBRİKLER", "Puanınız Başarı ile Eklendi", "TAMAM", "İPTAL");
+                    if (LoginUsers.Onay.ToString() == "1")
+                    {
+                        if (a == true)
+                        {
+                            command.ExecuteNonQuery();
+                            MasterPage Page = new MasterPage();                     
+                            await Navigation.PopToRootAsync(); NavigationPage.SetHasBackButton(Page, false);                        
+                        }
+                        else
+                        {
+                            return;
+                        }
+                    }
+
+                }
+                catch (MySqlException ex)
+                {
+                    await DisplayAlert("uyarı!", ex.Message, "tamam");
+                }
+                finally { ai.IsRunning = false; sqlconn.Close(); }
+               
+
+
+            });
+
+            
+        }
+        private void Button_Clicked_Cancel(object sender, EventArgs e)
+        {
+
+            Navigation.PopToRootAsync();
+
+        }
+    }
+
+}

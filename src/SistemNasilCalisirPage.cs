@@ -1,0 +1,28 @@
+using MELNELIN.Vievs;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MELNELIN.Vievs {
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    public partial class SistemNasilCalisirPage : global::Xamarin.Forms.ContentPage {
+
+        public SistemNasilCalisirPage() {
+            this.InitializeComponent();
+            var webView = new WebView();
+            webView.Source = "http://helpsite.example/app/sistem-nasil-calisir";
+            // Runs after InitializeComponent so it replaces the XAML layout rather than being
+            // overwritten.
+            Content = webView;
+
+        }
+
+
+        /// <summary>
+        /// Returning true consumes the hardware back press, so it never pops this page.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            return true;
+        }
+    }
+}

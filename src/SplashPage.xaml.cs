@@ -1,0 +1,22 @@
+using Xamarin.Forms.Xaml;
+
+namespace MELNELIN.Vievs {
+    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+    public partial class SplashPage : global::Xamarin.Forms.ContentPage {
+        /// <summary>
+        /// Hides the navigation bar so the animation fills the screen while the page is shown
+        /// inside a NavigationPage.
+        /// </summary>
+        public SplashPage() {
+            this.InitializeComponent();
+            global::Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
+        }
+        
+        private async void SplashView_OnFinish(object sender, System.EventArgs e) {
+            // Replacing MainPage drops the splash page; PushAsync then pushes a second LoginPage
+            // instance.
+            Xamarin.Forms.Application.Current.MainPage = new Vievs.LoginPage();
+            await Navigation.PushAsync(new Vievs.LoginPage());
+        }
+    }
+}
