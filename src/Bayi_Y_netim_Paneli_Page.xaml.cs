@@ -1,4 +1,5 @@
 using System;
+using MELNELIN.Services;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -30,7 +31,7 @@ namespace MELNELIN.Vievs
             try
             {
 
-                string StrConn = string.Format("server=db.example;Port=3308;database=dealer_db;User Id=dbuser;Password=<password>;charset=utf8");
+                string StrConn = App.ConnectionString;
                 sqlconn = new MySql.Data.MySqlClient.MySqlConnection(StrConn);
                 Int32 Count = 0;
                 sqlconn.Open();
@@ -52,7 +53,7 @@ namespace MELNELIN.Vievs
             try
             {
 
-                string StrConn = string.Format("server=db.example;Port=3308;database=dealer_db;User Id=dbuser;Password=<password>;charset=utf8");
+                string StrConn = App.ConnectionString;
                 sqlconn = new MySql.Data.MySqlClient.MySqlConnection(StrConn);
                 Int32 Count = 0;
                 sqlconn.Open();
@@ -75,7 +76,7 @@ namespace MELNELIN.Vievs
             try
             {
 
-                string StrConn = string.Format("server=db.example;Port=3308;database=dealer_db;User Id=dbuser;Password=<password>;charset=utf8");
+                string StrConn = App.ConnectionString;
                 sqlconn = new MySql.Data.MySqlClient.MySqlConnection(StrConn);
                 Int32 Count = 0;
                 sqlconn.Open();

@@ -38,7 +38,7 @@ namespace MELNELIN.Vievs
                try
                {
               
-                string data = string.Format("server=db.example;Port=3308;database={0};User Id=DB_USER;Password={1};charset=utf8", "app_db", "DB_PASSWORD");
+                string data = App.ConnectionString;
                 sqlconn = new MySqlConnection(data);//Database'e baglanir.| Connects to the database.
                 sqlconn.Open();//Database Open
 

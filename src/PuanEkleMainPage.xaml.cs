@@ -44,8 +44,7 @@ namespace MELNELIN.Vievs
                     {
                         var test = new I18N.West.CP1250();
                         MySqlConnection sqlconn = null;
-                        string sqlconnstr = String.Format("server=db.example;Port=3308;database=app_db;" +
-                            "User Id=<db-user>;Password=<db-password>;charset=utf8");
+                        string sqlconnstr = App.ConnectionString;
                         try
                         {
 

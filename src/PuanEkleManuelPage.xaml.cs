@@ -29,7 +29,7 @@ namespace MELNELIN.Vievs
                 try
                 {
                     var connstring =
-                    string.Format("server=db.example;Port=3308;database=app_db;User Id=db_user;Password=YOUR_PASSWORD;charset=utf8");
+                    App.ConnectionString;
                     sqlconn = new MySqlConnection(connstring);
                     sqlconn.Open();
 

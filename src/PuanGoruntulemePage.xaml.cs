@@ -32,11 +32,7 @@ namespace MELNELIN.Vievs
                 MySqlConnection sqlconn = null;
                 try
                 {
-                    String connectionString = string.Format("server={0};Port=3308;database={1};User Id={2};Password={3};charset=utf8",
-                 "db.example",
-                "app_db",              
-                
-                 "db_user", "PASSWORD_PLACEHOLDER");
+                    String connectionString = App.ConnectionString;
 
                     sqlconn = new MySqlConnection(connectionString);
                     sqlconn.Open();

@@ -26,7 +26,7 @@ namespace MELNELIN.Vievs
                 MySqlConnection sqlconn = null;
                 try
                 {
-                    string connectionString = String.Format(@"server={0};Port=3308;database={1};User Id={2};Password={3};charset=utf8", "db.example", "puan_db", "app_user", "<password>");
+                    string connectionString = App.ConnectionString;
                     sqlconn = new MySqlConnection(connectionString);
                     sqlconn.Open();
                     MySqlCommand command = sqlconn.CreateCommand();

@@ -28,7 +28,7 @@ namespace MELNELIN.Vievs
             MySqlConnection sqlconn = null;
             try
             {
-                string constring = string.Format("server=db.example;Port=3308;database=app_db;User Id=<db-user>;Password=<db-password>;charset=utf8");
+                string constring = App.ConnectionString;
                 sqlconn = new MySqlConnection(constring);
                 sqlconn.Open();
 

@@ -30,16 +30,39 @@ namespace MELNELIN.Vievs
             MySqlConnection sqlconn = null;
             try
             {
-                string sqlconnstr = string.Format("server=db.example;Port=3308;database=example_melnelin;User Id=<db-user>;Password=<db-password>;charset=utf8");
+                string sqlconnstr = App.ConnectionString;
                 sqlconn = new MySqlConnection(sqlconnstr);
                 //Open Connection    
                 sqlconn.Open();
                 //Prepare Update Statement    
                 MySqlCommand command = sqlconn.CreateCommand();
+                command.CommandText = "UPDATE uyeler SET kullaniciAdi=@kullaniciAdi, eposta=@eposta, sifre=@sifre, isim=@isim, soyisim=@soyisim, " +
+                    "firma=@firma, sehir=@sehir, cepTelefon=@cepTelefon, isTelefon=@isTelefon, adres=@adres WHERE id=@id";
+                command.Parameters.AddWithValue("@kullaniciAdi", ka.Text);
+                command.Parameters.AddWithValue("@eposta", ep.Text);
+                command.Parameters.AddWithValue("@sifre", sf.Text);
+                command.Parameters.AddWithValue("@isim", ad.Text);
+                command.Parameters.AddWithValue("@soyisim", soyad.Text);
+                command.Parameters.AddWithValue("@firma", firma.Text);
+                command.Parameters.AddWithValue("@sehir", city.Text);
+                command.Parameters.AddWithValue("@cepTelefon", ct.Text);
+                command.Parameters.AddWithValue("@isTelefon", it.Text);
+                command.Parameters.AddWithValue("@adres", ads.Text);
+                command.Parameters.AddWithValue("@id", LoginUsers.Id);
                 var MyMessage = await DisplayAlert("TEBRİKLER", "Bilgileriniz Güncellendi", "TAMAM","İPTAL");
                 if (MyMessage == true)
                 {
                     command.ExecuteNonQuery();
+                    LoginUsers.KullaniciAdi = ka.Text;
+                    LoginUsers.Eposta = ep.Text;
+                    LoginUsers.Sifre = sf.Text;
+                    LoginUsers.Ad = ad.Text;
+                    LoginUsers.Soyad = soyad.Text;
+                    LoginUsers.Firma = firma.Text;
+                    LoginUsers.Sehir = city.Text;
+                    LoginUsers.Cep = ct.Text;
+                    LoginUsers.Is = it.Text;
+                    LoginUsers.Adres = ads.Text;
                     Application.Current.MainPage = new MasterPage();
                     MasterPage eklePage = new MasterPage();
                     await Navigation.PopToRootAsync();
