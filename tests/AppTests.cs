@@ -148,7 +148,7 @@ namespace MELNELIN.Tests
         }
 
         [Fact]
-        public void MenuOpensTheWebPagesAndTheyKeepTheBackButton()
+        public void MenuOpensEachPageAndTheWebPagesKeepTheBackButton()
         {
             Handset.Member("Ay Tesisat", out var name);
             using (var phone = Handset.LogIn(name))
@@ -166,7 +166,11 @@ namespace MELNELIN.Tests
                     phone.Send("back");
                 }
                 phone.Send("menu");
-                phone.WaitFor("exit.png");
+                phone.Tap("p_add.png");
+                phone.WaitFor("==== Puan Ekleme Paneli ====");
+                phone.Send("menu");
+                phone.Tap("main.png");
+                phone.WaitFor(Panel);
             }
         }
 
