@@ -25,8 +25,6 @@ namespace MELNELIN.Tests
             loop.Start();
         }
 
-        public string Text => screen.Text;
-
         public bool Closed => loop.Join(TimeSpan.FromSeconds(10));
 
         public void WaitFor(string text)
