@@ -66,14 +66,13 @@ namespace MELNELIN.Vievs
                         LoginUsers.Eposta = rd["eposta"].ToString();
                         LoginUsers.Adres = rd["adres"].ToString();
 
-                            Xamarin.Forms.Application.Current.MainPage = new MasterPage();
-                            await Navigation.PushAsync(new MasterPage());//MasterPage'e geçeriz.| will transition to MasterPage.
+                            Xamarin.Forms.Application.Current.MainPage = new MasterPage();//MasterPage'e geçeriz.| will transition to MasterPage.
 
                     }
                 }
                 else
                 {
-                    await DisplayAlert("UYARI!", "Oturum Açma Başarısız", "Kullanıcı Adı veya Şifre Eksik yada Yanlış", "TAMAM");
+                    await DisplayAlert("UYARI!", "Oturum Açma Başarısız\nKullanıcı Adı veya Şifre Eksik yada Yanlış", "TAMAM");
                     entry_kullanıcı_adı.Text = "";
                     entry_Şifre.Text = "";//Hatalı Kullanıcı adı ve Şifre girildiginde alanlar temizlenir.| Clears the fields when a wrong username and password is entered.
 

@@ -70,7 +70,7 @@ namespace MELNELIN.Vievs
                             }
                             else
                             {
-                               await DisplayAlert("UYARI!", "Kontrol Başarısız", "Belirtilen Ürün Yok yada Daha Önce Eklenmiş", "TAMAM");
+                               await DisplayAlert("UYARI!", "Kontrol Başarısız\nBelirtilen Ürün Yok yada Daha Önce Eklenmiş", "TAMAM");
                             }
                             reader.Close();
                         }

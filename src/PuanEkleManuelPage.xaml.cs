@@ -57,7 +57,7 @@ namespace MELNELIN.Vievs
                     }
                     else
                     {
-                        await DisplayAlert("UYARI!", "Kontrol Başarısız", "Belirtilen Ürün Yok yada Daha Önce Eklenmiş", "TAMAM");
+                        await DisplayAlert("UYARI!", "Kontrol Başarısız\nBelirtilen Ürün Yok yada Daha Önce Eklenmiş", "TAMAM");
                         entry_urunno.Text = "";
                     }
                     Reader.Close();

@@ -43,12 +43,13 @@ namespace MELNELIN.Vievs
                         command.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
                         command.Parameters.AddWithValue("@id", LoginUsers.UrunId.ToString());
                     }
-                    bool a = await DisplayAlert("TEBRİKLER", "Puanınız Başarı ile Eklendi", "TAMAM", "İPTAL");
+                    bool a = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
                     if (LoginUsers.Onay.ToString() == "1")
                     {
                         if (a == true)
                         {
                             command.ExecuteNonQuery();
+                            await DisplayAlert("TEBRİKLER", "Puanınız Başarı ile Eklendi", "TAMAM");
                             MasterPage Page = new MasterPage();                     
                             await Navigation.PopToRootAsync(); NavigationPage.SetHasBackButton(Page, false);                        
                         }

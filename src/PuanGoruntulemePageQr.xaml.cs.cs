@@ -37,7 +37,7 @@ namespace MELNELIN.Vievs
                     command.Parameters.AddWithValue("@onay", this.onay.ToString());
                     command.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
                     command.Parameters.AddWithValue("@urunId", LoginUsers.UrunId.ToString());
-                    bool result = await DisplayAlert("TEBRİKLER", "Puanınız Başarı ile Eklendi", "TAMAM", "İPTAL");
+                    bool result = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
                     
                     if (LoginUsers.Onay.ToString() == "1")
                     {
@@ -45,6 +45,7 @@ namespace MELNELIN.Vievs
                         {
 
                             command.ExecuteNonQuery();
+                            await DisplayAlert("TEBRİKLER", "Puanınız Başarı ile Eklendi", "TAMAM");
                             MasterPage masterPage = new MasterPage();
                             await Navigation.PopToRootAsync();
                             NavigationPage.SetHasBackButton(masterPage, false);

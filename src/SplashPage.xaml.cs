@@ -12,11 +12,9 @@ namespace MELNELIN.Vievs {
             global::Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
         }
         
-        private async void SplashView_OnFinish(object sender, System.EventArgs e) {
-            // Replacing MainPage drops the splash page; PushAsync then pushes a second LoginPage
-            // instance.
+        private void SplashView_OnFinish(object sender, System.EventArgs e) {
+            // Replacing MainPage drops the splash page.
             Xamarin.Forms.Application.Current.MainPage = new Vievs.LoginPage();
-            await Navigation.PushAsync(new Vievs.LoginPage());
         }
     }
 }

@@ -49,10 +49,11 @@ namespace MELNELIN.Vievs
                 command.Parameters.AddWithValue("@isTelefon", it.Text);
                 command.Parameters.AddWithValue("@adres", ads.Text);
                 command.Parameters.AddWithValue("@id", LoginUsers.Id);
-                var MyMessage = await DisplayAlert("TEBRİKLER", "Bilgileriniz Güncellendi", "TAMAM","İPTAL");
+                var MyMessage = await DisplayAlert("Uyarı!", "Bilgilerinizi Güncellemek İstiyor musunuz?", "TAMAM","İPTAL");
                 if (MyMessage == true)
                 {
                     command.ExecuteNonQuery();
+                    await DisplayAlert("TEBRİKLER", "Bilgileriniz Güncellendi", "TAMAM");
                     LoginUsers.KullaniciAdi = ka.Text;
                     LoginUsers.Eposta = ep.Text;
                     LoginUsers.Sifre = sf.Text;

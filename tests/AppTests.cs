@@ -85,6 +85,8 @@ namespace MELNELIN.Tests
                 phone.WaitFor($"Yıldız Yapı\n50\nÜrün adı:\nKombi\nÜrün Numarası:\n{urunno}\n");
                 phone.Tap("puanimiekle.png");
                 phone.Tap("TAMAM");
+                phone.WaitFor("!!!! TEBRİKLER Puanınız Başarı ile Eklendi");
+                phone.Tap("TAMAM");
                 phone.WaitFor(Panel);
                 Assert.Equal($"0 {id}", Handset.Sql("SELECT CONCAT(onay, ' ', uyeid) FROM urunler WHERE urunno=@p0", urunno));
 
@@ -119,6 +121,8 @@ namespace MELNELIN.Tests
                     phone.Tap("DEVAM ET");
                     phone.WaitFor($"Deniz Isı\n20\nÜrün adı:\nRadyatör\nÜrün Numarası:\n{urunno}\n");
                     phone.Tap("puanimiekle.png");
+                    phone.Tap("TAMAM");
+                    phone.WaitFor("!!!! TEBRİKLER Puanınız Başarı ile Eklendi");
                     phone.Tap("TAMAM");
                     phone.WaitFor(Panel);
                     Assert.Equal($"0 {id}", Handset.Sql("SELECT CONCAT(onay, ' ', uyeid) FROM urunler WHERE urunno=@p0", urunno));
@@ -208,6 +212,8 @@ namespace MELNELIN.Tests
                 Assert.Equal("Eski Firma İzmir", Handset.Sql("SELECT CONCAT(firma, ' ', sehir) FROM uyeler WHERE id=@p0", id));
 
                 phone.Tap("GÜNCELLE");
+                phone.Tap("TAMAM");
+                phone.WaitFor("!!!! TEBRİKLER Bilgileriniz Güncellendi");
                 phone.Tap("TAMAM");
                 phone.WaitFor($"{Panel}\nYeni Firma\n");
                 Assert.Equal("Yeni Firma Ankara", Handset.Sql("SELECT CONCAT(firma, ' ', sehir) FROM uyeler WHERE id=@p0", id));
