@@ -40,10 +40,7 @@ namespace MELNELIN.Tests
         {
             using (var phone = new Handset())
             {
-                phone.Type(1, "nobody");
-                phone.Type(2, "wrong");
-                phone.WaitFor("<e2> *****");
-                phone.Tap("Giriş Yap");
+                phone.SignIn("nobody", "wrong");
                 phone.WaitFor("!!!! UYARI! Oturum Açma Başarısız");
                 phone.Tap("TAMAM");
                 phone.WaitFor("<e1> (Kullanıcı Adı)\n<e2> (Şifre)");

@@ -52,6 +52,15 @@ namespace MELNELIN.Tests
 
         public void Send(string line) => screen.Send(line);
 
+        /// <summary>Types the user name and password on the login page and taps Giriş Yap.</summary>
+        public void SignIn(string name, string password)
+        {
+            Type(1, name);
+            Type(2, password);
+            WaitFor("<e2> " + new string('*', password.Length));
+            Tap("Giriş Yap");
+        }
+
         /// <summary>Adds a member of this firm with the password "gizli"; returns the member's id.</summary>
         public static long Member(string firm, out string name)
         {
@@ -73,10 +82,7 @@ namespace MELNELIN.Tests
         public static Handset LogIn(string name)
         {
             var phone = new Handset();
-            phone.Type(1, name);
-            phone.Type(2, "gizli");
-            phone.WaitFor("<e2> *****");
-            phone.Tap("Giriş Yap");
+            phone.SignIn(name, "gizli");
             phone.WaitFor("==== Bayi Yönetim Paneli ====");
             return phone;
         }

@@ -25,8 +25,6 @@ namespace Phone
         /// <summary>Raised on the main loop each time it has nothing left to do.</summary>
         public event Action Idle;
 
-        public bool HasQuit => quit;
-
         public Platform()
         {
             Device.PlatformServices = this;
