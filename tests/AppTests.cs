@@ -12,6 +12,17 @@ namespace MELNELIN.Tests
     {
         const string Panel = "==== Bayi Yönetim Paneli ====";
 
+        /// <summary>On the product's Puan Durumu page: adds its points, back to the panel, the product is this member's.</summary>
+        static void AddPoints(Handset phone, long id, string urunno)
+        {
+            phone.Tap("puanimiekle.png");
+            phone.Tap("TAMAM");
+            phone.WaitFor("!!!! TEBRİKLER Puanınız Başarı ile Eklendi");
+            phone.Tap("TAMAM");
+            phone.WaitFor(Panel);
+            Assert.Equal($"0 {id}", Handset.Sql("SELECT CONCAT(onay, ' ', uyeid) FROM urunler WHERE urunno=@p0", urunno));
+        }
+
         [Fact]
         public void StartShowsTheLoginPageAfterTheAnimation()
         {
@@ -80,12 +91,7 @@ namespace MELNELIN.Tests
                 phone.Type(1, urunno);
                 phone.Tap("kontrol.png");
                 phone.WaitFor($"Yıldız Yapı\n50\nÜrün adı:\nKombi\nÜrün Numarası:\n{urunno}\n");
-                phone.Tap("puanimiekle.png");
-                phone.Tap("TAMAM");
-                phone.WaitFor("!!!! TEBRİKLER Puanınız Başarı ile Eklendi");
-                phone.Tap("TAMAM");
-                phone.WaitFor(Panel);
-                Assert.Equal($"0 {id}", Handset.Sql("SELECT CONCAT(onay, ' ', uyeid) FROM urunler WHERE urunno=@p0", urunno));
+                AddPoints(phone, id, urunno);
 
                 phone.Tap("puanekle.png");
                 phone.Tap("numara.png");
@@ -117,12 +123,7 @@ namespace MELNELIN.Tests
                     phone.Tap("qr.png");
                     phone.Tap("DEVAM ET");
                     phone.WaitFor($"Deniz Isı\n20\nÜrün adı:\nRadyatör\nÜrün Numarası:\n{urunno}\n");
-                    phone.Tap("puanimiekle.png");
-                    phone.Tap("TAMAM");
-                    phone.WaitFor("!!!! TEBRİKLER Puanınız Başarı ile Eklendi");
-                    phone.Tap("TAMAM");
-                    phone.WaitFor(Panel);
-                    Assert.Equal($"0 {id}", Handset.Sql("SELECT CONCAT(onay, ' ', uyeid) FROM urunler WHERE urunno=@p0", urunno));
+                    AddPoints(phone, id, urunno);
                 }
             }
             finally
