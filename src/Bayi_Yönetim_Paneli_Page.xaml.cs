@@ -25,14 +25,13 @@ namespace MELNELIN.Vievs
 
         protected async  void TakeData()
         {
-            I18N.West.CP1250 asd = new I18N.West.CP1250();
+            new I18N.West.CP1250();
 
             MySql.Data.MySqlClient.MySqlConnection sqlconn = null;
             try
             {
 
-                string StrConn = App.ConnectionString;
-                sqlconn = new MySql.Data.MySqlClient.MySqlConnection(StrConn);
+                sqlconn = new MySql.Data.MySqlClient.MySqlConnection(App.ConnectionString);
                 Int32 Count = 0;
                 sqlconn.Open();
                 MySql.Data.MySqlClient.MySqlCommand cmd = sqlconn.CreateCommand();
@@ -53,8 +52,7 @@ namespace MELNELIN.Vievs
             try
             {
 
-                string StrConn = App.ConnectionString;
-                sqlconn = new MySql.Data.MySqlClient.MySqlConnection(StrConn);
+                sqlconn = new MySql.Data.MySqlClient.MySqlConnection(App.ConnectionString);
                 Int32 Count = 0;
                 sqlconn.Open();
                 MySql.Data.MySqlClient.MySqlCommand cmd = sqlconn.CreateCommand();
@@ -76,8 +74,7 @@ namespace MELNELIN.Vievs
             try
             {
 
-                string StrConn = App.ConnectionString;
-                sqlconn = new MySql.Data.MySqlClient.MySqlConnection(StrConn);
+                sqlconn = new MySql.Data.MySqlClient.MySqlConnection(App.ConnectionString);
                 Int32 Count = 0;
                 sqlconn.Open();
                 MySql.Data.MySqlClient.MySqlCommand cmd = sqlconn.CreateCommand();

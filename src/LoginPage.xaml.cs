@@ -33,13 +33,12 @@ namespace MELNELIN.Vievs
             ai.IsRunning= true;//Yükleniyor göstergesi çalışır | start the loading indicator
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var utf8WithoutBom = new CP1250();
+                new CP1250();
                 MySqlConnection sqlconn = null;//Database baglantisi| Database Connection
                try
                {
               
-                string data = App.ConnectionString;
-                sqlconn = new MySqlConnection(data);//Database'e baglanir.| Connects to the database.
+                sqlconn = new MySqlConnection(App.ConnectionString);//Database'e baglanir.| Connects to the database.
                 sqlconn.Open();//Database Open
 
                 MySqlCommand cmd = sqlconn.CreateCommand();

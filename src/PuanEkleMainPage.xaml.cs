@@ -42,13 +42,12 @@ namespace MELNELIN.Vievs
                     Numara.Text = (result.Text);
                     if (await DisplayAlert("",  "Tarama Başarılı", "DEVAM ET", "İPTAL"))
                     {
-                        var test = new I18N.West.CP1250();
+                        new I18N.West.CP1250();
                         MySqlConnection sqlconn = null;
-                        string sqlconnstr = App.ConnectionString;
                         try
                         {
 
-                            sqlconn = new MySqlConnection(sqlconnstr);
+                            sqlconn = new MySqlConnection(App.ConnectionString);
                             sqlconn.Open();
 
                             MySqlCommand sqlcomm = sqlconn.CreateCommand();

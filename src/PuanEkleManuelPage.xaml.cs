@@ -24,13 +24,11 @@ namespace MELNELIN.Vievs
             ai.IsRunning = true;
             Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => {
 
-                var encoding = new CP1250();
+                new CP1250();
                 MySqlConnection sqlconn = null;
                 try
                 {
-                    var connstring =
-                    App.ConnectionString;
-                    sqlconn = new MySqlConnection(connstring);
+                    sqlconn = new MySqlConnection(App.ConnectionString);
                     sqlconn.Open();
 
                     MySqlCommand command = sqlconn.CreateCommand();

@@ -32,9 +32,7 @@ namespace MELNELIN.Vievs
                 MySqlConnection sqlconn = null;
                 try
                 {
-                    String connectionString = App.ConnectionString;
-
-                    sqlconn = new MySqlConnection(connectionString);
+                    sqlconn = new MySqlConnection(App.ConnectionString);
                     sqlconn.Open();
                     var command = sqlconn.CreateCommand();
                     {

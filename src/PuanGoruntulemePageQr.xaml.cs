@@ -26,8 +26,7 @@ namespace MELNELIN.Vievs
                 MySqlConnection sqlconn = null;
                 try
                 {
-                    string connectionString = App.ConnectionString;
-                    sqlconn = new MySqlConnection(connectionString);
+                    sqlconn = new MySqlConnection(App.ConnectionString);
                     sqlconn.Open();
                     MySqlCommand command = sqlconn.CreateCommand();
 

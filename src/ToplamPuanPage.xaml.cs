@@ -28,8 +28,7 @@ namespace MELNELIN.Vievs
             MySqlConnection sqlconn = null;
             try
             {
-                string constring = App.ConnectionString;
-                sqlconn = new MySqlConnection(constring);
+                sqlconn = new MySqlConnection(App.ConnectionString);
                 sqlconn.Open();
 
                 MySqlCommand comm = sqlconn.CreateCommand();//veri tabanı ile ilişki kurmak için gereklidir.

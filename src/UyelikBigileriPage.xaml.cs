@@ -30,8 +30,7 @@ namespace MELNELIN.Vievs
             MySqlConnection sqlconn = null;
             try
             {
-                string sqlconnstr = App.ConnectionString;
-                sqlconn = new MySqlConnection(sqlconnstr);
+                sqlconn = new MySqlConnection(App.ConnectionString);
                 //Open Connection    
                 sqlconn.Open();
                 //Prepare Update Statement    
