@@ -60,7 +60,7 @@ namespace MELNELIN.Vievs
                 cmd.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
                 Count = System.Convert.ToInt32(cmd.ExecuteScalar());
                 küs.Text = Count.ToString();
-                LoginUsers.Kus_ = Count;
+                LoginUsers.Kus = Count;
             }
             catch (MySql.Data.MySqlClient.MySqlException ex)
             {

@@ -112,7 +112,7 @@ namespace MELNELIN.Vievs
         public static string Sehir { get; set; }
         public static string Cep { get; set; }
         public static string Is { get; set; }
-        public static int Kus_ { get; set; }
+        public static int Kus { get; set; }
         public static int ToplamP { get; set; }
     }
 }

@@ -99,8 +99,8 @@ namespace MELNELIN.Vievs
             // DisplayAlert must be awaited on the UI thread; closing happens only on "Evet", and
             // does nothing if no ICloseApplication is registered.
             Device.BeginInvokeOnMainThread(async () => {
-                var c = await DisplayAlert("Uyarı!", "Çıkmak İstiyor musunuz?", "Evet", "Hayır");
-                if (c == true)
+                var answer = await DisplayAlert("Uyarı!", "Çıkmak İstiyor musunuz?", "Evet", "Hayır");
+                if (answer == true)
                 {
                     var closer = DependencyService.Get<ICloseApplication>();
                     closer?.CloseApplication();

@@ -12,7 +12,7 @@ namespace MELNELIN.Vievs
         ZXingScannerPage scanPage;
         public int onay=1;
         public string info;
-        PuanGoruntulemePageQr Name;
+        PuanGoruntulemePageQr goruntulemePage;
         public PuanEkleMainPage()
         {
             InitializeComponent();
@@ -24,10 +24,10 @@ namespace MELNELIN.Vievs
         protected async void Qrcode(object sender,EventArgs e)
         {
              scanPage = new ZXingScannerPage();
-             Name = new PuanGoruntulemePageQr();
+             goruntulemePage = new PuanGoruntulemePageQr();
 
-             Label urunadi = Name.FindByName<Label>("okunan_urun_adi_qr");
-             Label puan = Name.FindByName<Label>("_puan_qr");
+             Label urunadi = goruntulemePage.FindByName<Label>("okunan_urun_adi_qr");
+             Label puan = goruntulemePage.FindByName<Label>("_puan_qr");
            
             await Navigation.PushAsync(scanPage);
 
@@ -38,8 +38,8 @@ namespace MELNELIN.Vievs
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await Navigation.PopAsync();
-                    Label Numara = Name.FindByName<Label>("okunan_urun_numarasi_qr");
-                    Numara.Text = (result.Text);
+                    Label numara = goruntulemePage.FindByName<Label>("okunan_urun_numarasi_qr");
+                    numara.Text = (result.Text);
                     if (await DisplayAlert("",  "Tarama Başarılı", "DEVAM ET", "İPTAL"))
                     {
                         new I18N.West.CP1250();
@@ -65,7 +65,7 @@ namespace MELNELIN.Vievs
                                 LoginUsers.UrunId = reader["ID"].ToString();
                                 urunadi.Text = LoginUsers.Urunadi.ToString();
                                 puan.Text = LoginUsers.Puan.ToString();
-                                await Navigation.PushAsync(Name);
+                                await Navigation.PushAsync(goruntulemePage);
                             }
                             else
                             {

@@ -41,15 +41,15 @@ namespace MELNELIN.Vievs
                         command.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
                         command.Parameters.AddWithValue("@id", LoginUsers.UrunId.ToString());
                     }
-                    bool a = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
+                    bool answer = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
                     if (LoginUsers.Onay.ToString() == "1")
                     {
-                        if (a == true)
+                        if (answer == true)
                         {
                             command.ExecuteNonQuery();
                             await DisplayAlert("TEBRİKLER", "Puanınız Başarı ile Eklendi", "TAMAM");
-                            MasterPage Page = new MasterPage();                     
-                            await Navigation.PopToRootAsync(); NavigationPage.SetHasBackButton(Page, false);                        
+                            MasterPage masterPage = new MasterPage();                     
+                            await Navigation.PopToRootAsync(); NavigationPage.SetHasBackButton(masterPage, false);                        
                         }
                         else
                         {

@@ -17,7 +17,7 @@ namespace MELNELIN.Vievs
         {
             InitializeComponent();
             bayi_adi.Text = LoginUsers.Firma;
-            küs.Text = LoginUsers.Kus_.ToString();
+            küs.Text = LoginUsers.Kus.ToString();
             tp.Text = LoginUsers.ToplamP.ToString();
             Connection();
         }

@@ -48,8 +48,8 @@ namespace MELNELIN.Vievs
                 command.Parameters.AddWithValue("@isTelefon", it.Text);
                 command.Parameters.AddWithValue("@adres", ads.Text);
                 command.Parameters.AddWithValue("@id", LoginUsers.Id);
-                var MyMessage = await DisplayAlert("Uyarı!", "Bilgilerinizi Güncellemek İstiyor musunuz?", "TAMAM","İPTAL");
-                if (MyMessage == true)
+                var answer = await DisplayAlert("Uyarı!", "Bilgilerinizi Güncellemek İstiyor musunuz?", "TAMAM","İPTAL");
+                if (answer == true)
                 {
                     command.ExecuteNonQuery();
                     await DisplayAlert("TEBRİKLER", "Bilgileriniz Güncellendi", "TAMAM");
@@ -64,9 +64,9 @@ namespace MELNELIN.Vievs
                     LoginUsers.Is = it.Text;
                     LoginUsers.Adres = ads.Text;
                     Application.Current.MainPage = new MasterPage();
-                    MasterPage eklePage = new MasterPage();
+                    MasterPage masterPage = new MasterPage();
                     await Navigation.PopToRootAsync();
-                    NavigationPage.SetHasBackButton(eklePage, false);
+                    NavigationPage.SetHasBackButton(masterPage, false);
                 }
             }
             catch (MySqlException se)
