@@ -2,8 +2,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MELNELIN.Vievs {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class SssPage : global::Xamarin.Forms.ContentPage {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SssPage : ContentPage {
 
         public SssPage() {
             this.InitializeComponent();
