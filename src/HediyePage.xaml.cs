@@ -1,4 +1,3 @@
-using MELNELIN.Vievs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,8 +1,6 @@
 using System;
-using MELNELIN.Vievs;
 using MySql.Data.MySqlClient;
 using I18N.West;
-using WindowsXaml = Xamarin.Forms.Xaml;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,12 +1,7 @@
-using System;
 using System.Data;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MySql.Data.MySqlClient;
-using ZXing;
-using ZXing.QrCode;
-using ZXing.Net.Mobile.Forms;
-using ZXing.Mobile;
 
 namespace MELNELIN.Vievs
 {

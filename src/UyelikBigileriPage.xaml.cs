@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MySql.Data;
 using MySql.Data.MySqlClient;
 using I18N.West;
 
