@@ -57,7 +57,7 @@ namespace MELNELIN.Vievs
                 sqlconn.Open();
                 MySql.Data.MySqlClient.MySqlCommand cmd = sqlconn.CreateCommand();
                 cmd.CommandText = "SELECT COUNT(*) FROM urunler WHERE uyeid=@uyeid";
-                cmd.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
+                cmd.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
                 Count = System.Convert.ToInt32(cmd.ExecuteScalar());
                 küs.Text = Count.ToString();
                 LoginUsers.Kus = Count;
@@ -79,7 +79,7 @@ namespace MELNELIN.Vievs
                 sqlconn.Open();
                 MySql.Data.MySqlClient.MySqlCommand cmd = sqlconn.CreateCommand();
                 cmd.CommandText = "SELECT SUM(puan) FROM urunler WHERE uyeid=@uyeid";
-                cmd.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
+                cmd.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
                 object sum = cmd.ExecuteScalar();
                 Count = (sum == null || sum == DBNull.Value) ? 0 : System.Convert.ToInt32(sum);
                 tp.Text = Count.ToString();

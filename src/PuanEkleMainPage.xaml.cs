@@ -63,8 +63,8 @@ namespace MELNELIN.Vievs
                                 LoginUsers.Urunadi = reader["urunadi"].ToString();
                                 LoginUsers.Urunno = reader["urunno"].ToString();
                                 LoginUsers.UrunId = reader["ID"].ToString();
-                                urunadi.Text = LoginUsers.Urunadi.ToString();
-                                puan.Text = LoginUsers.Puan.ToString();
+                                urunadi.Text = LoginUsers.Urunadi;
+                                puan.Text = LoginUsers.Puan;
                                 await Navigation.PushAsync(goruntulemePage);
                             }
                             else

@@ -14,10 +14,10 @@ namespace MELNELIN.Vievs
         public PuanGoruntulemePage()
         {
             InitializeComponent();
-            _puan.Text = LoginUsers.Puan.ToString();
-            bayi_adi.Text = LoginUsers.Firma.ToString();
-            okunan_urun_adi.Text = LoginUsers.Urunadi.ToString();
-            okunan_urun_numarasi.Text = LoginUsers.Urunno.ToString();
+            _puan.Text = LoginUsers.Puan;
+            bayi_adi.Text = LoginUsers.Firma;
+            okunan_urun_adi.Text = LoginUsers.Urunadi;
+            okunan_urun_numarasi.Text = LoginUsers.Urunno;
             
         }
         
@@ -38,11 +38,11 @@ namespace MELNELIN.Vievs
                     {
                         command.CommandText = "UPDATE urunler SET onay=@onay, uyeid=@uyeid WHERE ID=@id ;";
                         command.Parameters.AddWithValue("@onay", onay.ToString());
-                        command.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
-                        command.Parameters.AddWithValue("@id", LoginUsers.UrunId.ToString());
+                        command.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
+                        command.Parameters.AddWithValue("@id", LoginUsers.UrunId);
                     }
                     bool answer = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
-                    if (LoginUsers.Onay.ToString() == "1")
+                    if (LoginUsers.Onay == "1")
                     {
                         if (answer == true)
                         {

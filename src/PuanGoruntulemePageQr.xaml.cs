@@ -13,7 +13,7 @@ namespace MELNELIN.Vievs
         public PuanGoruntulemePageQr()
         {
             InitializeComponent();
-            bayi_adi_qr.Text = LoginUsers.Firma.ToString();
+            bayi_adi_qr.Text = LoginUsers.Firma;
         }
 
         protected void Button_Clicked_Add(object sender, EventArgs e)
@@ -34,11 +34,11 @@ namespace MELNELIN.Vievs
                         "SET onay=@onay, uyeid=@uyeid " +
                         "WHERE ID=@urunId ;";
                     command.Parameters.AddWithValue("@onay", this.onay.ToString());
-                    command.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
-                    command.Parameters.AddWithValue("@urunId", LoginUsers.UrunId.ToString());
+                    command.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
+                    command.Parameters.AddWithValue("@urunId", LoginUsers.UrunId);
                     bool result = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
                     
-                    if (LoginUsers.Onay.ToString() == "1")
+                    if (LoginUsers.Onay == "1")
                     {
                         if (result)
                         {

@@ -28,7 +28,7 @@ namespace MELNELIN.Vievs
 
                 MySqlCommand comm = sqlconn.CreateCommand();//veri tabanı ile ilişki kurmak için gereklidir.
                 comm.CommandText = "SELECT * FROM urunler WHERE uyeid=@uyeid";
-                comm.Parameters.AddWithValue("@uyeid", LoginUsers.Id.ToString());
+                comm.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
                 MySqlDataAdapter da = new MySqlDataAdapter();
                 da.SelectCommand = comm;
                 DataTable dt = new DataTable("urunler");

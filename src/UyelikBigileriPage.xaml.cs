@@ -12,16 +12,16 @@ namespace MELNELIN.Vievs
         public UyelikBigileriPage()
         {
             InitializeComponent();
-            ka.Text = LoginUsers.KullaniciAdi.ToString();
-            ep.Text = LoginUsers.Eposta.ToString();
-            sf.Text = LoginUsers.Sifre.ToString();
-            ads.Text = LoginUsers.Adres.ToString();
-            ad.Text = LoginUsers.Ad.ToString();
-            soyad.Text = LoginUsers.Soyad.ToString();
-            ct.Text = LoginUsers.Cep.ToString();
-            it.Text =LoginUsers.Is.ToString();
-            city.Text = LoginUsers.Sehir.ToString();
-            firma.Text = LoginUsers.Firma.ToString();
+            ka.Text = LoginUsers.KullaniciAdi;
+            ep.Text = LoginUsers.Eposta;
+            sf.Text = LoginUsers.Sifre;
+            ads.Text = LoginUsers.Adres;
+            ad.Text = LoginUsers.Ad;
+            soyad.Text = LoginUsers.Soyad;
+            ct.Text = LoginUsers.Cep;
+            it.Text =LoginUsers.Is;
+            city.Text = LoginUsers.Sehir;
+            firma.Text = LoginUsers.Firma;
         }
         protected async void Button_Clicked_Add(object sender, EventArgs e)
         {
