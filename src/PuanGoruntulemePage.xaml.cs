@@ -35,12 +35,10 @@ namespace MELNELIN.Vievs
                     sqlconn = new MySqlConnection(App.ConnectionString);
                     sqlconn.Open();
                     var command = sqlconn.CreateCommand();
-                    {
-                        command.CommandText = "UPDATE urunler SET onay=@onay, uyeid=@uyeid WHERE ID=@id ;";
-                        command.Parameters.AddWithValue("@onay", onay.ToString());
-                        command.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
-                        command.Parameters.AddWithValue("@id", LoginUsers.UrunId);
-                    }
+                    command.CommandText = "UPDATE urunler SET onay=@onay, uyeid=@uyeid WHERE ID=@id ;";
+                    command.Parameters.AddWithValue("@onay", onay.ToString());
+                    command.Parameters.AddWithValue("@uyeid", LoginUsers.Id);
+                    command.Parameters.AddWithValue("@id", LoginUsers.UrunId);
                     bool answer = await DisplayAlert("Uyarı!", "Puanınızı Eklemek İstiyor musunuz?", "TAMAM", "İPTAL");
                     if (LoginUsers.Onay == "1")
                     {
