@@ -53,7 +53,7 @@ namespace MELNELIN.Vievs
                     {
                         LoginUsers.KullaniciAdi = rd["kullaniciAdi"].ToString();
                         LoginUsers.Id = rd["id"].ToString();
-                        LoginUsers.Firma = (rd["firma"]).ToString();
+                        LoginUsers.Firma = rd["firma"].ToString();
                         LoginUsers.Ad = rd["isim"].ToString();//KullaniciAdlarıyla ilgili LoginUsers Calasine degerleri atiyoruz.| KullaniciAdlar giving values to the LoginUsers Class associated with the usernames.
                         LoginUsers.Soyad = rd["soyisim"].ToString();
                         LoginUsers.Sehir = rd["sehir"].ToString();

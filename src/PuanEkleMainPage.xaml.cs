@@ -39,7 +39,7 @@ namespace MELNELIN.Vievs
                 {
                     await Navigation.PopAsync();
                     Label numara = goruntulemePage.FindByName<Label>("okunan_urun_numarasi_qr");
-                    numara.Text = (result.Text);
+                    numara.Text = result.Text;
                     if (await DisplayAlert("",  "Tarama Başarılı", "DEVAM ET", "İPTAL"))
                     {
                         new I18N.West.CP1250();
